@@ -62,7 +62,7 @@ public class ElectricityLever : MonoBehaviour
 
         foreach (Material items in screenMat)
         {
-            items.SetColor("_AlbedoColor", Color.white);
+            items.SetColor("_TintColor", Color.white);
         }
 
         // gateSkins needs at least four entries. The colour order white, yellow, blue, red must
