@@ -18,16 +18,14 @@ public class CamOptimizer : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Exit does not check the tag, so any collider leaving switches the cameras off.
-    /// </summary>
     void OnTriggerExit(Collider other)
     {
-       
+        if(other.tag == "Player")
+        {
             foreach (Camera items in cams)
             {
                 items.gameObject.SetActive(false);
             }
-        
+        }
     }
 }

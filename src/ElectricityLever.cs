@@ -95,12 +95,9 @@ public class ElectricityLever : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Exit ignores the tag, so any collider leaving hides the lever prompt.
-    /// </summary>
-    void OnTriggerExit()
+    void OnTriggerExit(Collider other)
     {
-        if (inTrigger)
+        if (inTrigger && other.tag == "Player")
         {
             inTrigger = false;
         }

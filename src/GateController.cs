@@ -93,12 +93,9 @@ public class GateController : MonoBehaviour
            
     }
 
-    /// <summary>
-    /// Exit ignores the tag, so any collider leaving hides the gate prompt.
-    /// </summary>
-    void OnTriggerExit()
+    void OnTriggerExit(Collider other)
     {
-        if (inTrigger)
+        if (inTrigger && other.tag == "Player")
         {
             inTrigger = false;
         }

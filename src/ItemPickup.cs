@@ -40,9 +40,9 @@ public class ItemPickup : MonoBehaviour
         }
     }
 
-    void OnTriggerExit()
+    void OnTriggerExit(Collider other)
     {
-        if (inTrigger)
+        if (inTrigger && other.tag == "Player")
         {
             inTrigger = false;
         }
