@@ -12,7 +12,7 @@ public class FinishTrigger : MonoBehaviour
 
     AsyncOperation async;
 
-    Color asd;
+    Color fadeColor;
 
     void OnTriggerEnter(Collider other)
     {       
@@ -37,10 +37,10 @@ public class FinishTrigger : MonoBehaviour
     {
         if (finish)
         {
-            // asd starts at (0,0,0,0), so the fade is to black. Alpha rises by 50 per second,
-            // reaching 1 in about 0.02 s.
-            asd.a += Time.deltaTime * 50;
-            fadeObj.color = asd;
+            // fadeColor starts at (0,0,0,0), so the fade is to black. Alpha rises by 50 per
+            // second, reaching 1 in about 0.02 s.
+            fadeColor.a += Time.deltaTime * 50;
+            fadeObj.color = fadeColor;
         }
 
     }
