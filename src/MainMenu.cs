@@ -8,7 +8,7 @@ public class MainMenu : MonoBehaviour
     public Slider qualitySlider;
     public Text qualityText;
 
-    int z;
+    int qualityLevel;
 
     public GameObject loadinText;
 
@@ -24,14 +24,14 @@ public class MainMenu : MonoBehaviour
 
     void Awake()
     {      
-        // On first run the default is z's initial 0, the Safe level. Only levels 0 to 2 get a
-        // label. Other levels leave the text unchanged.
-        z = PlayerPrefs.GetInt("QualitySetting", z);
+        // On first run the default is qualityLevel's initial 0, the Safe level. Only levels 0 to 2
+        // get a label. Other levels leave the text unchanged.
+        qualityLevel = PlayerPrefs.GetInt("QualitySetting", qualityLevel);
         // true applies expensive changes such as anti-aliasing immediately.
-        QualitySettings.SetQualityLevel(z, true);
-        qualitySlider.value = z;       
+        QualitySettings.SetQualityLevel(qualityLevel, true);
+        qualitySlider.value = qualityLevel;       
 
-        switch (z)
+        switch (qualityLevel)
         {
             case 0:
                 qualityText.text = "Current setting: Safe";
@@ -64,9 +64,9 @@ public class MainMenu : MonoBehaviour
     {
         ChangedMouseSens();
         ChangedCE();
-        z = (int)qualitySlider.value;
+        qualityLevel = (int)qualitySlider.value;
         PlayerPrefs.SetInt("QualitySetting", (int)qualitySlider.value);
-        QualitySettings.SetQualityLevel(z, true);
+        QualitySettings.SetQualityLevel(qualityLevel, true);
     }
 
     /// <summary>
