@@ -20,10 +20,10 @@ public class DestroyThing : MonoBehaviour
     /// </summary>
     void OnTriggerEnter()
     {      
-        Destroy1();
+        BreakDoor();
     }
 
-    void Destroy1()
+    void BreakDoor()
     {
         activeDoor.SetActive(false);
         brokenDoor.SetActive(true);
